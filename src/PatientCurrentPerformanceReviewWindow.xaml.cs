@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
@@ -72,32 +73,16 @@ namespace GalriZa
                 exerciseNameLabel.Content = "Exercise: " + ExerciseName;
 
                 // Read the performance file data
-                StreamReader sr = NeumimicExerciseFileIO.OpenFileToRead(PerformanceFilePath);
+                string dateTime;
+                List<string> repetitions = NeumimicExerciseFileIO.ReadPerformance(PerformanceFilePath, out dateTime);
 
                 // Show date/time on first line of file
-                dateTimeLabel.Content = "Date/Time Completed: " + sr.ReadLine();
+                dateTimeLabel.Content = "Date/Time Completed: " + dateTime;
 
-                // Repetitions are numbered from 1, one for each line after the date/time line.
-                int i = 1;
-                while (!sr.EndOfStream)
+                foreach (string repetition in repetitions)
                 {
-                    // Each line must hold two space-separated numbers, difficulty then completion,
-                    // as fractions; a blank or short line makes parsing throw.
-                    string[] tokens = sr.ReadLine().Split();
-                    // Parsing uses the current culture, so the decimal separator in the file has
-                    // to match it.
-                    double difficulty = double.Parse(tokens[0]) * 100;
-                    double completion = double.Parse(tokens[1]) * 100;
-
-                    // Example: 0.756 and 0.5 show as "Difficulty: 76%" and "Completion: 50.00%".
-                    string s = "Repetition " + i + ")" + "    " + "Difficulty: " + string.Format("{0:N0}", difficulty)
-                           + "%    " + "Completion: " + string.Format("{0:N2}", completion) + "%";
-                    performanceListBox.Items.Add(s);
-                    i++;
+                    performanceListBox.Items.Add(repetition);
                 }
-                // The reader is only closed when every line parses; an exception leaves the file
-                // open.
-                sr.Close();
             }
         }
 
