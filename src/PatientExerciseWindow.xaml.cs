@@ -96,9 +96,6 @@ namespace GalriZa
                 depthStream.Enable();
 
                 SkeletonStream skeletonStream = app.CurrentKinect.SkeletonStream;
-                // The tracking mode is set from the value assigned before showing, then
-                // SkeletonType is overwritten from the exercise file header further down.
-                skeletonStream.TrackingMode = SkeletonType;
                 skeletonStream.Enable();
 
                 colorImageBitmap = new WriteableBitmap(colorStream.FrameWidth, colorStream.FrameHeight,
@@ -143,6 +140,8 @@ namespace GalriZa
                 // match before playback begins.
                 fileReader = NeumimicExerciseFileIO.OpenFileToRead(ExerciseFilePath);
                 SkeletonType = NeumimicExerciseFileIO.ReadHeader(fileReader);
+                // The stream tracks in the mode this exercise was recorded in, read from its header.
+                skeletonStream.TrackingMode = SkeletonType;
                 goalSkeletonCoordinates = NeumimicExerciseFileIO.ReadSkeletonCoordinates(fileReader);
 
                 NeumimicKinect.DrawSkeleton(goalSkeletonGrid, goalSkeletonCoordinates, SkeletonType, goalSkeletonColor,
