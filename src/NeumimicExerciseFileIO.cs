@@ -80,30 +80,30 @@ namespace GalriZa
         public static List<string> ReadPerformance(string performanceFilePath, out string dateTime)
         {
             List<string> repetitions = new List<string>();
-            StreamReader sr = OpenFileToRead(performanceFilePath);
-            dateTime = sr.ReadLine();
-
-            // Repetitions are numbered from 1, one for each line after the date/time line.
-            int i = 1;
-            while (!sr.EndOfStream)
+            // The reader is closed even when a line fails to parse.
+            using (StreamReader sr = OpenFileToRead(performanceFilePath))
             {
-                // Each line must hold two space-separated numbers, difficulty then completion,
-                // as fractions; a blank or short line makes parsing throw.
-                string[] tokens = sr.ReadLine().Split();
-                // Parsing uses the current culture, so the decimal separator in the file has
-                // to match it.
-                double difficulty = double.Parse(tokens[0]) * 100;
-                double completion = double.Parse(tokens[1]) * 100;
+                dateTime = sr.ReadLine();
 
-                // Example: 0.756 and 0.5 show as "Difficulty: 76%" and "Completion: 50.00%".
-                string s = "Repetition " + i + ")" + "    " + "Difficulty: " + string.Format("{0:N0}", difficulty)
-                       + "%    " + "Completion: " + string.Format("{0:N2}", completion) + "%";
-                repetitions.Add(s);
-                i++;
+                // Repetitions are numbered from 1, one for each line after the date/time line.
+                int i = 1;
+                while (!sr.EndOfStream)
+                {
+                    // Each line must hold two space-separated numbers, difficulty then completion,
+                    // as fractions; a blank or short line makes parsing throw.
+                    string[] tokens = sr.ReadLine().Split();
+                    // Parsing uses the current culture, so the decimal separator in the file has
+                    // to match it.
+                    double difficulty = double.Parse(tokens[0]) * 100;
+                    double completion = double.Parse(tokens[1]) * 100;
+
+                    // Example: 0.756 and 0.5 show as "Difficulty: 76%" and "Completion: 50.00%".
+                    string s = "Repetition " + i + ")" + "    " + "Difficulty: " + string.Format("{0:N0}", difficulty)
+                           + "%    " + "Completion: " + string.Format("{0:N2}", completion) + "%";
+                    repetitions.Add(s);
+                    i++;
+                }
             }
-            // The reader is only closed when every line parses; an exception leaves the file
-            // open.
-            sr.Close();
             return repetitions;
         }
 

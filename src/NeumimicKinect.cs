@@ -180,7 +180,7 @@ namespace GalriZa
             int rangeKinectAngleMin = sensor.MaxElevationAngle - sensor.MinElevationAngle;
             // Integer arithmetic truncates; for a 0-10 slider and a -27 to 27 range, the value 5
             // gives -27 + 5*54/10 = 0.
-            int angle = sensor.MinElevationAngle + ((int)slider.Value * rangeKinectAngleMin / rangeSlider);
+            int angle = sensor.MinElevationAngle + ((int)(slider.Value - slider.Minimum) * rangeKinectAngleMin / rangeSlider);
             sensor.ElevationAngle = angle;
         }
     }

@@ -239,9 +239,10 @@ namespace GalriZa
                                     playerSkeletonThickness);
                                 skeletonIsWithinBounds = false; // reset this variable each time a new dot skeleton pops up
 
+                                // Counted here, so a repetition ended and restarted above starts
+                                // its count at 0.
+                                totalFrameCount++;
                             }
-
-                            totalFrameCount++;
                         }
 
                         // get non matching joints
@@ -412,11 +413,11 @@ namespace GalriZa
         {
             // Determine performance file path
             DateTime dateTime = DateTime.Now;
-            // The file name carries the time only to the minute, so two saves within the same
-            // minute use the same path.
+            // The file name carries the time to the second, so two exercises saved within the
+            // same minute do not overwrite each other.
             string performanceFilePath = "C:\\NeumimicExerciseFiles\\PerformanceFiles\\" + PerformanceFileName +
                                          " " + dateTime.Month + " " + dateTime.Day + " " + dateTime.Year
-                                         + " " + dateTime.Hour + " " + dateTime.Minute + ".txt";
+                                         + " " + dateTime.Hour + " " + dateTime.Minute + " " + dateTime.Second + ".txt";
 
             // Save the current performance
             NeumimicExerciseFileIO.CreatePerformanceFilesDirectory();

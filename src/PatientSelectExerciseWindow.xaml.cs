@@ -33,9 +33,10 @@ namespace GalriZa
                 // has items.
                 exerciseListBox.SelectedIndex = 0;
 
-                // Begin needs both an exercise and a repetition count, since its handler parses
-                // the text box.
-                if (exerciseListBox.HasItems == false || string.IsNullOrWhiteSpace(repetitionsTextBox.Text))
+                // Begin needs both an exercise and a repetition count that parses and is above
+                // zero, since its handler parses the text box.
+                int repetitions;
+                if (exerciseListBox.HasItems == false || Int32.TryParse(repetitionsTextBox.Text, out repetitions) == false || repetitions <= 0)
                 {
                     beginButton.IsEnabled = false;
                 }
@@ -73,9 +74,9 @@ namespace GalriZa
         //Method used to filter key input for the reps box.
         private void repetitionsTextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            // Only the top-row and numpad digits, Delete and Backspace get through, which keeps
-            // letters and signs out of the text.
-            Boolean isNumber = e.Key >= Key.D0 && e.Key <= Key.D9;
+            // Only the top-row digits without Shift, the numpad digits, Delete and Backspace get
+            // through, which keeps letters and signs out of the text.
+            Boolean isNumber = e.Key >= Key.D0 && e.Key <= Key.D9 && (Keyboard.Modifiers & ModifierKeys.Shift) == 0;
             Boolean isNumpad = e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9;
 
             Boolean isDelOrBackSpace = e.Key == Key.Delete || e.Key == Key.Back;

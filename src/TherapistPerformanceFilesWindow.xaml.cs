@@ -95,10 +95,14 @@ namespace GalriZa
         private void reviewButton_Click(object sender, RoutedEventArgs e)
         {
             App app = (App)Application.Current;
-            // The list shows bare names, so the folder and ".txt" extension are added back here to
-            // rebuild the full path.
-            app.therapistReviewPerformanceWindow.PerformanceFilePath = @"C:\NeumimicExerciseFiles\PerformanceFiles\" + performanceFilesListBox.SelectedItem + ".txt";
-            app.SwitchWindow(NeumimicWindowType.TherapistReviewPerformance);
+            // Nothing is reviewed while no entry is selected, as with delete.
+            if (performanceFilesListBox.SelectedItem != null)
+            {
+                // The list shows bare names, so the folder and ".txt" extension are added back here
+                // to rebuild the full path.
+                app.therapistReviewPerformanceWindow.PerformanceFilePath = @"C:\NeumimicExerciseFiles\PerformanceFiles\" + performanceFilesListBox.SelectedItem + ".txt";
+                app.SwitchWindow(NeumimicWindowType.TherapistReviewPerformance);
+            }
         }
     }
 }
