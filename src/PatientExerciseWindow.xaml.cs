@@ -15,7 +15,7 @@ namespace GalriZa
     public partial class PatientExerciseWindow : Window
     {
         /// <summary>
-        /// The countdown starts at maxWaitTime/1000 ticks of the timer, so 6000 ms gives 6
+        /// The countdown starts at maxWaitTime/timeInterval ticks of the timer, so 6000 ms gives 6
         /// one-second ticks before an unfinished repetition is ended.
         /// </summary>
         private const int maxWaitTime = 6000;
@@ -122,7 +122,7 @@ namespace GalriZa
                 timer = new System.Windows.Forms.Timer();
                 timer.Tick += timerElapsedHandler;
                 timer.Interval = timeInterval;
-                timeCountdown = maxWaitTime/1000;
+                timeCountdown = maxWaitTime/timeInterval;
                 timer.Stop();
 
                 performance = new List<double>();
@@ -266,7 +266,7 @@ namespace GalriZa
                             // Matching any goal frame, including the first pose, starts or
                             // continues playback and resets the countdown.
                             currentlyPlaying = true;
-                            timeCountdown = maxWaitTime/1000;
+                            timeCountdown = maxWaitTime/timeInterval;
                             timer.Start();
 
                             instructionsLabel.Foreground = Brushes.Blue;
