@@ -177,10 +177,10 @@ namespace GalriZa
             // Maps the slider position linearly onto the sensor's tilt range, with the slider
             // minimum taken as the bottom angle.
             int rangeSlider = (int)(slider.Maximum - slider.Minimum);
-            int rangeKinectAngleMin = sensor.MaxElevationAngle - sensor.MinElevationAngle;
+            int rangeKinectAngle = sensor.MaxElevationAngle - sensor.MinElevationAngle;
             // Integer arithmetic truncates; for a 0-10 slider and a -27 to 27 range, the value 5
             // gives -27 + 5*54/10 = 0.
-            int angle = sensor.MinElevationAngle + ((int)(slider.Value - slider.Minimum) * rangeKinectAngleMin / rangeSlider);
+            int angle = sensor.MinElevationAngle + ((int)(slider.Value - slider.Minimum) * rangeKinectAngle / rangeSlider);
             sensor.ElevationAngle = angle;
         }
     }
