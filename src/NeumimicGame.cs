@@ -26,11 +26,11 @@ namespace GalriZa
                 // Calculate euclidean distance for this joint in the goal and the skeleton
                 double deltaX = userSkeleton[i].X - goalSkeleton[i].X;
                 double deltaY = userSkeleton[i].Y - goalSkeleton[i].Y;
-                double euclideanDistanceX2 = deltaX * deltaX + deltaY * deltaY;
+                double euclideanDistanceSquared = deltaX * deltaX + deltaY * deltaY;
 
                 // Example: deltas of 30 and 40 give a distance of 50, which exceeds a threshold of
                 // 40.
-                double euclideanDistance = Math.Sqrt(euclideanDistanceX2);
+                double euclideanDistance = Math.Sqrt(euclideanDistanceSquared);
 
                 // If the distance is greater than some threshold and the goal joint isn't 
                 // at 0, 0 (meaning it doesn't know where the joint is because it's out of view, 
