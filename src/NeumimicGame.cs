@@ -53,7 +53,6 @@ namespace GalriZa
 
             foreach (Point p in nonMatchingJoints)
             {
-                diameter = 40;
                 // Points at the origin and circles that would cross the canvas edge are skipped;
                 // with a diameter of 40, a point needs X between 20 and ActualWidth minus 20.
                 if ((p.X != 0 || p.Y != 0) &&
