@@ -48,14 +48,12 @@ namespace GalriZa
                 this.exerciseFilesListBox.Items.Clear();
 
                 // Insert all exercise file names into exerciseFilesListBox
-                string currentPath;
                 string currentFileName;
                 // The list shows names derived from the paths, and those names are what delete
                 // receives.
                 foreach (string filePath in exerciseFilePaths)
                 {
-                    currentPath = filePath;
-                    currentFileName = NeumimicExerciseFileIO.GetExerciseFileName(currentPath);
+                    currentFileName = NeumimicExerciseFileIO.GetExerciseFileName(filePath);
 
                     this.exerciseFilesListBox.Items.Add(currentFileName);
                 }
