@@ -28,14 +28,14 @@ namespace GalriZa
         public void UpdateStatus(KinectStatus status)
         {
             // The event of the Kinect not being connected
-            string notConnectedMessage1 = string.Format("Kinect not detected. Please ensure that a Kinect is properly connected.");
+            string notConnectedMessage1 = "Kinect not detected. Please ensure that a Kinect is properly connected.";
             // Initializing and NotReady get the detected message; every other status, including
             // Connected, gets the not-detected message.
-            string notConnectedMessage2 = string.Format("Trying to detect a Kinect...");
+            string notConnectedMessage2 = "Trying to detect a Kinect...";
 
             // The even of the Kinect being detected
-            string connectedMessage1 = string.Format("Kinect detected!");
-            string connectedMessage2 = string.Format("Please wait for Neumimic to load...");
+            string connectedMessage1 = "Kinect detected!";
+            string connectedMessage2 = "Please wait for Neumimic to load...";
 
             // On Connected the status handler hides this window right away, so the not-detected
             // text it gets then is not seen.
